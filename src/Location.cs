@@ -266,7 +266,7 @@ public class Location : MonoBehaviour {
 	}
 	private void processHint(){
 		// The hint count is stored per player, not per location, so it is shared across levels.
-		int hints=PlayerPrefs.GetInt(player+"_hints",10);
+		int hints=PlayerPrefs.GetInt(player+"_hints",3);
 		if(hints>0||player.Equals("MasterTester")){
 			GameObject pTextSO=(GameObject)Instantiate(Resources.Load("Hinter"));
 			int t=0;

@@ -165,6 +165,7 @@ public class GameTests {
 		Assert.Equal(At("Key").x, At("Hinter(Clone)").x);
 		Assert.Equal(At("Key").y, At("Hinter(Clone)").y);
 		Tap("btnHelp");
+		Assert.Equal("Hint(2)", Text("btnHint"));
 		Tap("btnSkip");
 		Assert.Equal("Launcher", Player.scene);
 		Assert.Equal("true", PlayerPrefs.GetString("Anna_attic_skipped"));
