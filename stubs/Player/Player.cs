@@ -110,8 +110,10 @@ public static class Player {
 
 	// Like Unity, finds the behaviour's own method by name and logs what it throws.
 	private static void Call(string method) {
+		bool start = method == "Start";
 		foreach (MonoBehaviour behaviour in GameObject.scene.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList()) {
-			if (!GameObject.scene.Contains(behaviour.gameObject) || behaviour.started != (method != "Start")) continue;
+			// Start runs once, before the first Update; a behaviour destroyed in this frame is skipped.
+			if (!GameObject.scene.Contains(behaviour.gameObject) || behaviour.started == start) continue;
 			behaviour.started = true;
 			try {
 				behaviour.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(behaviour, null);
