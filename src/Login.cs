@@ -119,17 +119,18 @@ public class Login : MonoBehaviour {
 		Debug.Log ("PlayerCount: " + playerCount);
 		//iterate through all possbile player names:
 		//There are only 5 cubes available for choosing players, and to find out which one you click on, you must refer to the name of the cube.
-		//What the for loop does:  for playercounts 1-5 put the playerName into the player's cube name.
+		//What the for loop does:  put the names of the newest five players into the player's cube names.
+		int olderPlayers = playerCount - Mathf.Min (playerCount, 5);
 		for (int i= Mathf.Min (playerCount, 5); i>0; i--)
 		{
 			// Slots fill from the bottom. With PlayerCount 3, PlayerName3 goes to Player3,
-			// PlayerName2 to Player4 and PlayerName1 to Player5. Only PlayerName1 to PlayerName5
-			// are ever read, and slots above the count keep their scene text.
+			// PlayerName2 to Player4 and PlayerName1 to Player5. With PlayerCount 7, PlayerName7
+			// goes to Player1 and PlayerName3 to Player5. Slots above the count keep their scene text.
 			Debug.Log ("Player"+i);
 			//Finds the gameobject and sets the name of the gameobject to the PlayerName+playercount
-			//write data from player[1-5]
-			GameObject.Find ("Player" + (6-i)).GetComponent<TextMesh> ().text = PlayerPrefs.GetString ("PlayerName" + i, string.Empty);
-			Debug.Log ("PlayerName: " + PlayerPrefs.GetString ("PlayerName" + i, string.Empty));
+			//write data from the newest players
+			GameObject.Find ("Player" + (6-i)).GetComponent<TextMesh> ().text = PlayerPrefs.GetString ("PlayerName" + (olderPlayers + i), string.Empty);
+			Debug.Log ("PlayerName: " + PlayerPrefs.GetString ("PlayerName" + (olderPlayers + i), string.Empty));
 		}
 		
 	}

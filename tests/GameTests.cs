@@ -54,6 +54,11 @@ public class GameTests {
 		Tap("Player5");
 		Assert.Equal("Launcher", Player.scene);
 		Assert.Equal("Anna", PlayerPrefs.GetString("ActivePlayer"));
+		for (int i = 2; i <= 6; i++) PlayerPrefs.SetString("PlayerName" + i, "P" + i);
+		PlayerPrefs.SetInt("PlayerCount", 6);
+		Player.Load("Login");
+		Tap("Player1");
+		Assert.Equal("P6", PlayerPrefs.GetString("ActivePlayer"));
 	}
 
 	[Fact]
