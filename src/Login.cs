@@ -81,6 +81,8 @@ public class Login : MonoBehaviour {
 						PlayerPrefs.SetInt ("PlayerCount", PlayerPrefs.GetInt ("PlayerCount", 0) + 1);
 						//Save the name of the player to be the PlayerName+PlayerCount(=1,2,3..)
 						PlayerPrefs.SetString ("PlayerName" + PlayerPrefs.GetInt ("PlayerCount", 1).ToString (), newPlayerName);
+						//Clear the field, so the next entry starts empty
+						newPlayerName = string.Empty;
 					}
 					//show players again
 					listPlayers ();

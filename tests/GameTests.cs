@@ -43,6 +43,8 @@ public class GameTests {
 		Player.Run("type " + new string('x', 30));
 		Tap("createplayersign");
 		Assert.Equal(new string('x', 25), Text("Player5"));
+		Tap("createplayersign");
+		Tap("createplayersign");
 		Assert.Equal(1, PlayerPrefs.GetInt("PlayerCount"));
 	}
 
