@@ -267,7 +267,8 @@ public class Location : MonoBehaviour {
 	private void processHint(){
 		// The hint count is stored per player, not per location, so it is shared across levels.
 		int hints=PlayerPrefs.GetInt(player+"_hints",3);
-		if(hints>0||player.Equals("MasterTester")){
+		// With every object found there is nothing left to hint.
+		if((hints>0||player.Equals("MasterTester")) && hiddenObjects.Exists(o=>!o.found)){
 			GameObject pTextSO=(GameObject)Instantiate(Resources.Load("Hinter"));
 			int t=0;
 			HiddenObject lhObject=hiddenObjects[t];
