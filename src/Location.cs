@@ -267,8 +267,8 @@ public class Location : MonoBehaviour {
 	private void processHint(){
 		// The hint count is stored per player, not per location, so it is shared across levels.
 		int hints=PlayerPrefs.GetInt(player+"_hints",3);
-		// With every object found there is nothing left to hint.
-		if((hints>0||player.Equals("MasterTester")) && hiddenObjects.Exists(o=>!o.found)){
+		// With every object found there is nothing left to hint, and a marker still out is not doubled.
+		if((hints>0||player.Equals("MasterTester")) && hiddenObjects.Exists(o=>!o.found) && !hiddenObjects.Exists(o=>o.hinted)){
 			GameObject pTextSO=(GameObject)Instantiate(Resources.Load("Hinter"));
 			int t=0;
 			HiddenObject lhObject=hiddenObjects[t];
