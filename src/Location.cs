@@ -330,6 +330,10 @@ public class Location : MonoBehaviour {
 					if(go==null){
 						go=GameObject.Find(triggeredObjectName);
 					}
+					// A hidden object found on an earlier visit has no GameObject to show or hide.
+					if(go==null){
+						continue;
+					}
 					// The z value encodes both layer and visibility: hidden objects use -1 and 3,
 					// covers -3 and 2, triggers 1. Each chain toggles one pair. The else-if keeps
 					// a value just flipped from being flipped back in the same chain.

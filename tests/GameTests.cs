@@ -158,6 +158,9 @@ public class GameTests {
 		Assert.Equal(2, At("Rug.png").z);
 		Tap("Coin");
 		Assert.DoesNotContain("Coin", Rows());
+		Player.Load("Location");
+		Tap("Lamp.png");
+		Assert.Equal(2, At("Rug.png").z);
 	}
 
 	[Fact]
