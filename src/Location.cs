@@ -269,27 +269,26 @@ public class Location : MonoBehaviour {
 		int hints=PlayerPrefs.GetInt(player+"_hints",3);
 		// With every object found there is nothing left to hint, and a marker still out is not doubled.
 		if((hints>0||player.Equals("MasterTester")) && hiddenObjects.Exists(o=>!o.found) && !hiddenObjects.Exists(o=>o.hinted)){
-			GameObject pTextSO=(GameObject)Instantiate(Resources.Load("Hinter"));
+			GameObject hintMarker=(GameObject)Instantiate(Resources.Load("Hinter"));
 			int t=0;
-			HiddenObject lhObject=hiddenObjects[t];
-			while(lhObject.found){
+			HiddenObject hintedObject=hiddenObjects[t];
+			while(hintedObject.found){
 				t++;
-				lhObject=hiddenObjects[t];
+				hintedObject=hiddenObjects[t];
 			}
-			lhObject.hinted=true;
-			GameObject lFSO=GameObject.Find(lhObject.name);
-			pTextSO.transform.position=new Vector3(lFSO.transform.position.x,lFSO.transform.position.y,-2);
-			GameObject go=GameObject.Find(lhObject.name);
-			float scale=go.GetComponent<SpriteRenderer>().sprite.texture.width;
-			if(go.GetComponent<SpriteRenderer>().sprite.texture.height>scale){
-				scale=go.GetComponent<SpriteRenderer>().sprite.texture.height;
+			hintedObject.hinted=true;
+			GameObject hintedGameObject=GameObject.Find(hintedObject.name);
+			hintMarker.transform.position=new Vector3(hintedGameObject.transform.position.x,hintedGameObject.transform.position.y,-2);
+			float scale=hintedGameObject.GetComponent<SpriteRenderer>().sprite.texture.width;
+			if(hintedGameObject.GetComponent<SpriteRenderer>().sprite.texture.height>scale){
+				scale=hintedGameObject.GetComponent<SpriteRenderer>().sprite.texture.height;
 			}
 			// The hint marker is sized from the larger side of the object's texture. A 500 px side
 			// gives a scale of 500/250 = 2.
 			scale=scale/25f/10f;
-			pTextSO.transform.localScale=new Vector3(scale,scale,scale);
+			hintMarker.transform.localScale=new Vector3(scale,scale,scale);
 			// Parenting to the background makes the marker pan and zoom along with the picture.
-			pTextSO.transform.parent=background.transform;
+			hintMarker.transform.parent=background.transform;
 			PlayerPrefs.SetInt(player+"_hints",hints-1);
 		}
 	}
