@@ -19,7 +19,7 @@ public class Location : MonoBehaviour {
 	private float maxX;
 	private float maxY;
 	private Camera cam;
-	private Vector3 camPos;
+	private Vector3 backgroundStartPosition;
 
 	private Vector3 clickPoint;
 	private Vector3 backgroundStartZoomScale;
@@ -58,8 +58,8 @@ public class Location : MonoBehaviour {
 		addUIText();
 	    loadWelcome();
 	    // Falls back to the second camera in the scene when the "Camera" object has none attached.
-	    GameObject cmr=GameObject.Find("Camera");
-	    cam = cmr.camera;
+	    GameObject cameraObject=GameObject.Find("Camera");
+	    cam = cameraObject.camera;
 	    if(cam==null){
 		    cam=Camera.allCameras[1];
 	    }
@@ -126,13 +126,13 @@ public class Location : MonoBehaviour {
             backgroundStartZoomScale=background.transform.localScale;
 		}
 		if(Input.touches.Length>1&&canZoom){
-			Touch tOne_=Input.GetTouch(0);	
-			Touch tTwo_=Input.GetTouch(1);	
+			Touch tOneNow=Input.GetTouch(0);	
+			Touch tTwoNow=Input.GetTouch(1);	
 			
 			// The distance is measured against the touches saved when the pinch began, so the
 			// scale is relative to the start scale, not accumulated per frame.
 			float distanceStart=Vector2.Distance(tOne.position,tTwo.position);
-			float distanceNow=Vector2.Distance(tOne_.position,tTwo_.position);
+			float distanceNow=Vector2.Distance(tOneNow.position,tTwoNow.position);
 			// Every 100 screen pixels of extra finger spread adds 1 to the scale. Starting at 1.5
 			// and spreading 150 px gives 3.0, kept only while strictly between minZoom and
 			// maxZoom.
@@ -151,7 +151,7 @@ public class Location : MonoBehaviour {
 		 if(Input.GetMouseButtonDown(0) && !canZoom){
             startMouse = cam.ScreenToWorldPoint(Input.mousePosition);
             canScroll = true;
-            camPos = background.transform.position;
+            backgroundStartPosition = background.transform.position;
         }
         if(Input.GetMouseButtonUp(0) && !canZoom){
             canScroll=false;
@@ -197,7 +197,7 @@ public class Location : MonoBehaviour {
             // does not move the picture.
             if ((deltaX > 0.05f)||(deltaX < -0.05f))
             {
-                background.transform.position = new Vector3(camPos.x - deltaX, camPos.y - deltaY, camPos.z);
+                background.transform.position = new Vector3(backgroundStartPosition.x - deltaX, backgroundStartPosition.y - deltaY, backgroundStartPosition.z);
 			
 				if (background.transform.position.x > minX) {
 					background.transform.position = new Vector3(minX,background.transform.position.y,background.transform.position.z);
