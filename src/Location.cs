@@ -9,8 +9,8 @@ public class Location : MonoBehaviour {
 	private string bye;
 	private float height;
 	private float width;
-	private float xco;
-	private float yco;
+	private float centerX;
+	private float centerY;
 	private float ortho;
 	private float maxOrtho;
 	private float minOrtho;
@@ -372,8 +372,8 @@ public class Location : MonoBehaviour {
 				// File coordinates are top-left pixels with y pointing down. They become centred
 				// world units. For a 2000x1200 background, x=400 with a 200 px wide sprite gives
 				// (500-1000)/100 = -5.
-				x=(x-xco)/100;
-				y=(yco-y)/100;
+				x=(x-centerX)/100;
+				y=(centerY-y)/100;
 				if(ho.visible){
 					z=-1;
 				}else{
@@ -395,8 +395,8 @@ public class Location : MonoBehaviour {
 			float z=1;
 			x+=go.GetComponent<SpriteRenderer>().sprite.texture.width/2;
 			y+=go.GetComponent<SpriteRenderer>().sprite.texture.height/2;
-			x=(x-xco)/100;
-			y=(yco-y)/100;
+			x=(x-centerX)/100;
+			y=(centerY-y)/100;
 			if(ho.visible){
 				z=-3;
 			}else{
@@ -418,8 +418,8 @@ public class Location : MonoBehaviour {
 			float z=1;
 			x+=go.GetComponent<SpriteRenderer>().sprite.texture.width/2;
 			y+=go.GetComponent<SpriteRenderer>().sprite.texture.height/2;
-			x=(x-xco)/100;
-			y=(yco-y)/100;
+			x=(x-centerX)/100;
+			y=(centerY-y)/100;
 			if(ho.visible){
 				z=-3;
 			}else{
@@ -457,8 +457,8 @@ public class Location : MonoBehaviour {
 		width=background.GetComponent<SpriteRenderer>().sprite.texture.width;
 		height=background.GetComponent<SpriteRenderer>().sprite.texture.height;
 		Debug.Log(width+", "+height);
-		xco=width/2;
-		yco=height/2f;
+		centerX=width/2;
+		centerY=height/2f;
 		// This treats sprites as 100 pixels per world unit. A 1200 px tall background gives an
 		// orthographic size of 6, so it exactly fills the screen height.
 		ortho=((height/2f)/100f);
@@ -521,7 +521,7 @@ public class Location : MonoBehaviour {
 		HiddenObject triggerObj;
 		int count; 
 		int u;
-		string nameT;
+		string triggeredName;
 		// Each trigger block has five fixed lines plus 'count' names. With count 2 the block is 7
 		// lines long and all 7 are removed together.
 		for(t=0;t<triggerCount;t++){
@@ -532,11 +532,11 @@ public class Location : MonoBehaviour {
 			triggerObj.visible=bool.Parse(locLines[3]);
 			count=int.Parse(locLines[4]);
 			for(u=0;u<count;u++){
-				nameT=locLines[5+u];
+				triggeredName=locLines[5+u];
 				// Names are capitalised so they match cover objects, whose names are built from
 				// the sprite with an upper-cased first letter.
-				nameT=nameT[0].ToString().ToUpper()+nameT.Substring(1);
-				triggerObj.triggeredObjects.Add(nameT);
+				triggeredName=triggeredName[0].ToString().ToUpper()+triggeredName.Substring(1);
+				triggerObj.triggeredObjects.Add(triggeredName);
 			}
 			triggerObjects.Add(triggerObj);
 			locLines.RemoveRange(0,5+count);
