@@ -39,7 +39,7 @@ public class Location : MonoBehaviour {
 	
 	private float mouseScroll;
 	private string[] lines;
-	private TextAsset reader;
+	private TextAsset levelText;
 	private Touch tOne;
 	private Touch tTwo;
 
@@ -441,10 +441,10 @@ public class Location : MonoBehaviour {
 	/// field.
 	/// </summary>
 	private void loadLocationFile(){
-		reader=(TextAsset)Resources.Load<TextAsset>("Level Texts/"+location);
+		levelText=Resources.Load<TextAsset>("Level Texts/"+location);
 		// Windows line endings are normalised first, so a stray '\r' never ends up in sprite names
 		// or breaks the int, float and bool parses.
-		lines=reader.text.Replace("\r\n", "\n").Split(new char[1] {'\n'});
+		lines=levelText.text.Replace("\r\n", "\n").Split(new char[1] {'\n'});
 		locLines=new List<string>(lines);
 		locLines.RemoveAt(0);
 		Debug.Log("Loading: "+locLines.Count);
