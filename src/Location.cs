@@ -241,11 +241,11 @@ public class Location : MonoBehaviour {
 			}
 		}
 		float count=0;
-		foreach(HiddenObject go in hiddenObjects){
-			if(!go.found){
+		foreach(HiddenObject hiddenObject in hiddenObjects){
+			if(!hiddenObject.found){
 				GameObject tGameObject=GameObject.Find("Hidden");
 				GameObject goTxt=(GameObject)Instantiate(tGameObject);
-				goTxt.GetComponent<TextMesh>().text=go.name;
+				goTxt.GetComponent<TextMesh>().text=hiddenObject.name;
 				goTxt.transform.parent=tGameObject.transform.parent;
 				// Rows stack downward 0.5 units apart from y=2.5, one row for each unfound object
 				// only.
@@ -293,27 +293,27 @@ public class Location : MonoBehaviour {
 		}
 	}
 	private void processHit(RaycastHit2D hit){
-		foreach(HiddenObject go in specials){
+		foreach(HiddenObject special in specials){
 			// Specials are matched by sprite file name, so the lowercased hit name plus ".png"
 			// must equal the line in the file exactly.
-			if(go.sprite.Equals(hit.transform.name.ToLower()+".png") && !go.found){
+			if(special.sprite.Equals(hit.transform.name.ToLower()+".png") && !special.found){
 				GameObject md=(GameObject)Instantiate(Resources.Load("messageDialog"));
-				md.GetComponentInChildren<SmartTextMesh>().UnwrappedText=go.message;
+				md.GetComponentInChildren<SmartTextMesh>().UnwrappedText=special.message;
  				md.transform.GetChild(0).GetComponent<TextMesh>().text=hit.transform.name;
- 				go.found=true;
+ 				special.found=true;
 			}
 		}
-		foreach(HiddenObject go in hiddenObjects){
-			if(go.name.Equals(hit.transform.name) && !go.found){
+		foreach(HiddenObject hiddenObject in hiddenObjects){
+			if(hiddenObject.name.Equals(hit.transform.name) && !hiddenObject.found){
 				PlayerPrefs.SetString(player+"_"+location+"_"+hit.transform.name,"Found");
-				go.visible=false;
-				go.found=true;
+				hiddenObject.visible=false;
+				hiddenObject.found=true;
 				// A found object is pushed to z=11, behind the background, instead of being
 				// destroyed.
 				hit.transform.position= new Vector3(hit.transform.position.x,hit.transform.position.y,11);
 				addUIText();
-				if(go.hinted){
-					go.hinted=false;
+				if(hiddenObject.hinted){
+					hiddenObject.hinted=false;
 					GameObject hinter=GameObject.Find("Hinter(Clone)");
 					Destroy(hinter);
 				}
