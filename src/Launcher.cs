@@ -62,7 +62,7 @@ public class Launcher : MonoBehaviour {
 			if(PlayerPrefs.GetInt(player+locations[i].ToLower(),0) < 100) {
 				if(PlayerPrefs.GetString(player + "_" + locations[i].ToLower() + "_skipped", "false").Equals("false")) {
 					
-					// Shifts all cards so the first unfinished, unskipped location sits at x = 4,
+					// Shifts all cards so the first unfinished, unskipped location sits at x = 0,
 					// e.g. index 2 moves by -17 + 4 = -13.
 					foreach(GameObject g in sliders) {
 						g.transform.position = new Vector3(sliderPositions[sliders.IndexOf(g)].x - 8.5f*i + 4f, 0f, 0f);
